@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+/// <summary>
+/// A single hook for GUI filtering.
+/// </summary>
+public interface GUIFilterInterface
+{
+	void onGUIFilter();
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class finalEstrellas : MonoBehaviour {
+
+	Animator animator3;
+
+	void Awake() {
+		animator3 = GetComponent<Animator>();
+	}
+
+	
+	void Start () {
+	
+	}
+
+	void Update () {
+	
+	}
+	/// <summary>
+	/// Sets the "star1" animator flag when this object reaches something tagged "finish".
+	/// </summary>
+	void OnTriggerEnter2D (Collider2D other){
+
+		if (other.gameObject.tag == ("finish")) {
+			animator3.SetBool("star1", true); 
+		}
+}
+}
