@@ -1001,10 +1001,9 @@ public class GUIScreen : MonoBehaviour, GUIExclusiveInterface {
 			}
 			else if(command_lower.Equals("min") || command_lower.Equals("decmax") || command_lower.Equals("incmin"))
 				{
-					// An unparsable value sets the lower limit to int.MaxValue, which pushes every
-					// later inc or dec result up to int.MaxValue or, in overflow mode, to the
-					// overflow value.
-					int cmd_min_staturation = int.MaxValue;
+					// An unparsable value resets the lower limit to int.MinValue; the limits are
+					// static and shared by all screens until changed again.
+					int cmd_min_staturation = int.MinValue;
 				try
 				{
 					cmd_min_staturation = System.Int32.Parse(value);
