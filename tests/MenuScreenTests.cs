@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Screens, their controllers and events, as a menu scene joins them.
-public class MenuScreenTests : Scene
+// A menu scene: screens with their controllers.
+public abstract class MenuScene : Scene
 {
 	protected Dictionary<string, GUIScreen> screens = new Dictionary<string, GUIScreen>();
 	protected Dictionary<string, GUIController> controls = new Dictionary<string, GUIController>();
@@ -26,7 +26,11 @@ public class MenuScreenTests : Scene
 	}
 
 	protected bool Shown(string name) { return controls[name].GetComponent<GUIText>().enabled; }
+}
 
+// Screens, their controllers and events, as a menu scene joins them.
+public class MenuScreenTests : MenuScene
+{
 	public MenuScreenTests()
 	{
 		GUIScreen.registerSharedEventListener(name => { if (name != "onUpdate") events.Add(name); return true; });
