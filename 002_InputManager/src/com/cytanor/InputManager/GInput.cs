@@ -15,11 +15,12 @@ namespace com.cytanor.InputManager
 		/// </summary>
 		public static uint globalStatus = 1u;
 		/// <summary>
-		/// How deep GetAxis and GetButton may nest through interfaces; deeper calls read Unity's
-		/// Input, so interfaces that name themselves or each other end.
+		/// How many times GetAxis and GetButton may enter one interface again while it is being
+		/// read; past that Unity's Input answers, so interfaces that name themselves or each
+		/// other end.
 		/// </summary>
-		public static int reentryLimit = 8;
-		private static int reentryCount = 0;
+		public static int reentryLimit = 1;
+		private static Dictionary<string, int> reentryCount = new Dictionary<string, int>();
 
 		private static List<string> interfaceNames = new List<string>();
 		private static Dictionary<string, GInputInterface> interfaceInstances = new Dictionary<string, GInputInterface>();
@@ -123,9 +124,11 @@ namespace com.cytanor.InputManager
 		public static float GetAxis(string inputName)
 		{
 			GInputInterface instance = getInterface(inputName);
-			if (instance == null || reentryCount >= reentryLimit)
+			int depth;
+			reentryCount.TryGetValue(inputName, out depth);
+			if (instance == null || depth >= reentryLimit)
 				return Input.GetAxis(inputName);
-			reentryCount++;
+			reentryCount[inputName] = depth + 1;
 			try
 			{
 				if (instance.implementsGetAxis(inputName))
@@ -136,16 +139,18 @@ namespace com.cytanor.InputManager
 			}
 			finally
 			{
-				reentryCount--;
+				reentryCount[inputName] = depth;
 			}
 		}
 
 		public static bool GetButton(string inputName)
 		{
 			GInputInterface instance = getInterface(inputName);
-			if (instance == null || reentryCount >= reentryLimit)
+			int depth;
+			reentryCount.TryGetValue(inputName, out depth);
+			if (instance == null || depth >= reentryLimit)
 				return Input.GetButton(inputName);
-			reentryCount++;
+			reentryCount[inputName] = depth + 1;
 			try
 			{
 				if (instance.implementsGetButton(inputName))
@@ -156,7 +161,7 @@ namespace com.cytanor.InputManager
 			}
 			finally
 			{
-				reentryCount--;
+				reentryCount[inputName] = depth;
 			}
 		}
 
