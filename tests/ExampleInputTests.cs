@@ -72,8 +72,9 @@ public class ExampleInputTests : Scene
 		Assert.Equal(new Vector3(0.2f, 0.4f, 0f).ToString(), body.velocity.ToString());
 		GameObject fired = EngineHost.Find("shot(Clone)");
 		Assert.True(fired.activeSelf);
-		Assert.Equal(new Vector3(0f, 0.5f, 0.5f), fired.transform.position);
-		Assert.Equal(new Vector3(0f, 5f, 50f), fired.GetComponent<Rigidbody>().velocity);
+		// Fired along the camera: the body's yaw times the camera's own pitch.
+		Assert.Equal(new Vector3(0.4f, 0.4f, 0f).ToString(), fired.transform.position.ToString());
+		Assert.Equal(new Vector3(50.1f, -3.8f, 0f).ToString(), fired.GetComponent<Rigidbody>().velocity.ToString());
 
 		GInput.registerInterface("Mouse X", new GInputInterfaceAxis(), "source=unity:Mouse X;absolute=true");
 		EngineHost.axes["Mouse X"] = 0f;

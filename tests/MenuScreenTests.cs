@@ -293,15 +293,36 @@ public class MenuScreenTests : MenuScene
 	public void LabelsShowTheirExpandedNameAndFollowTheirScreensFilters()
 	{
 		BuildMenu("inicio");
+		// A default screen made before its labels: one named in the inspector, one whose screen
+		// is set to another.
+		GUIScreen.set("who", "Zoe");
+		GUIScreen main = Make("mainScreen").AddComponent<GUIScreen>();
+		main.screenName = "main{default}";
+		GUIText hello = Make("hello", parent: main.transform).AddComponent<GUIText>();
+		hello.gameObject.AddComponent<GUIController>().controlName = "Hi {get=who}";
+		GUIText vip = Make("vip", parent: main.transform).AddComponent<GUIText>();
+		GUIController vipLabel = vip.gameObject.AddComponent<GUIController>();
+		vipLabel.controlName = "{if=vip}VIP{endif}";
+		vipLabel.guiScreen = screens["inicio"];
+		Frames(3);
+		Assert.Equal("Hi Zoe", hello.text);
+		GUIScreen.set("who", "Max");
+		GUIScreen.refreshFilters("main");
+		Assert.Equal("Hi Max", hello.text);
+
 		GUIController label = controls["inicio"];
 		GUIText text = label.GetComponent<GUIText>();
 		text.text = "static";
 		label.setControlName("Stars: {get=stars=0}");
+		GUIScreen.setint("vip", 1);
 		GUIScreen.showOnlyScreen("inicio");
 		Assert.Equal("Stars: 0", text.text);
+		Assert.Equal("VIP", vip.text);
 		GUIScreen.setint("stars", 12);
+		GUIScreen.setint("vip", 0);
 		GUIScreen.refreshFilters("inicio");
 		Assert.Equal("Stars: 12", text.text);
+		Assert.Equal("", vip.text);
 
 		label.setControlName(string.Empty);
 		GUIScreen.refreshFilters("inicio");

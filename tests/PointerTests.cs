@@ -127,6 +127,12 @@ public class PointerTests : Scene
 		right.manualArea = true;
 		right.manualAreaRect = new Rect(0.75f, 0.75f, 0.25f, 0.25f);
 		right.expandHorizontal = right.expandVertical = 0.125f;
+		GameObject centre = Make("middlePad");
+		centre.AddComponent<Renderer>().bounds = new Bounds(Vector3.zero, new Vector3(2f, 2f, 0f));
+		GInputGuiSetup middle = centre.AddComponent<GInputGuiSetup>();
+		middle.deviceName = "Middle";
+		middle.createButton = true;
+		middle.useCamera = Make("camera").AddComponent<Camera>();
 		Frames(1);
 
 		Assert.True(Logged("leftPad bounds: (0.1, 0.1 - 0.4, 0.4)"));
@@ -140,6 +146,14 @@ public class PointerTests : Scene
 		Assert.Equal(10f / 800f * 21f, GInput.GetAxis("LeftX"), 4);
 		Touches(700f, 375f);
 		Assert.Equal(-1f, GInput.GetAxis("RightY"));
+		// The renderer's 120x120 pixels in the middle of the screen, grown by the default margins.
+		Touches();
+		Mouse(250f, 300f, true);
+		Assert.False(GInput.GetButton("Middle"));
+		Mouse(400f, 300f, false);
+		Assert.False(GInput.GetButton("Middle"));
+		Mouse(400f, 300f, true);
+		Assert.True(GInput.GetButton("Middle"));
 
 		Assert.True(GInputGuiSetup.hideAll());
 		Assert.False(left.activeSelf || right.gameObject.activeSelf);
@@ -184,11 +198,20 @@ public class PointerTests : Scene
 	public void TheEmulatorMakesTogglesAndDragsTouchesWithTheMouse()
 	{
 		EngineHost.isEditor = true;
+		Emulator(0.9f);
 		GInputMultiTouchEmulator[] touches = { Emulator(0.1f), Emulator(0.2f), Emulator(0.3f) };
 		GameObject log = Make("log");
 		log.AddComponent<GInputMultiTouchEmulatorLog>();
 		Frames(2);
 		Assert.StartsWith("Multi-Touch Enabled: True, Touch Count: 0\n(no touches in list)", log.GetComponent<GUIText>().text);
+		// A touch made by a left click on empty space, from the first touch, drives a stick whose
+		// area holds it.
+		GInput.registerInterface("CornerX", new GInputInterfaceMultiTouchX(), "mode=1;minx=0.5;maxx=1");
+		Mouse(500f, 150f, true);
+		Frames(2);
+		Assert.Equal(-0.5f, GInput.GetAxis("CornerX"), 4);
+		Mouse(500f, 150f, false);
+		Frames(2);
 
 		RightClick(80f, 540f);
 		RightClick(160f, 540f);

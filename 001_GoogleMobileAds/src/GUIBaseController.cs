@@ -11,7 +11,7 @@ public abstract class GUIBaseController : MonoBehaviour {
 	/// Unexpanded source of controlName; the public field holds the result after name expansion and
 	/// is rebuilt from this on screen changes.
 	/// </summary>
-	private string _controlName = string.Empty;
+	protected string _controlName = string.Empty;
 
 	// custom styles
 	[System.Serializable]
@@ -762,6 +762,8 @@ public abstract class GUIBaseController : MonoBehaviour {
 		if(!isReady) {
 			switch(this.isReadyAction++) {
 				case 0:
+					// The inspector value becomes the raw source before anything can re-expand it.
+					this._controlName = controlName;
 					// When handleInit returns true the setup is skipped, but the next frame still
 					// expands the name and marks the controller ready.
 					if(!handleInit()) {
@@ -796,9 +798,9 @@ public abstract class GUIBaseController : MonoBehaviour {
 					}
 					break;
 				case 1:
-					// Copies the inspector value into the raw source before expanding, so edits
-					// made before startup are kept.
-					this.controlName = expandControlName(this._controlName = controlName);
+					// Expands the raw source taken on the first frame, so edits made before
+					// startup are kept.
+					this.controlName = expandControlName(this._controlName);
 					isReady = true;
 					break;
 			}

@@ -14,7 +14,7 @@ public class GUIController : GUIBaseController, GUIFilterInterface {
 	private Rect originalPixelInset;
 
 	public override bool handleInit() {
-		GUIScreen screen = GUIScreen.findScreen(this.gameObject);
+		GUIScreen screen = guiScreen != null ? guiScreen : GUIScreen.findScreen(this.gameObject);
 		if(screen != null) {
 			screen.registerGUIFilter(this);
 		}
@@ -75,7 +75,7 @@ public class GUIController : GUIBaseController, GUIFilterInterface {
 	public void onGUIFilter() {
 		handleScreenChange();
 		GUIText text = GetComponent<GUIText>();
-		if(text != null && controlName.Length > 0) {
+		if(text != null && _controlName.Length > 0) {
 			text.text = controlName;
 		}
 	}

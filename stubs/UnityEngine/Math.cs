@@ -91,7 +91,7 @@ namespace UnityEngine
 			return new Quaternion(ax * s, ay * s, az * s, (float)Math.Cos(half));
 		}
 
-		private static Quaternion Multiply(Quaternion a, Quaternion b)
+		internal static Quaternion Multiply(Quaternion a, Quaternion b)
 		{
 			return new Quaternion(
 				a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,

@@ -182,8 +182,17 @@ namespace UnityEngine
 	public class Transform : Component
 	{
 		public Vector3 position;
-		public Quaternion rotation = Quaternion.identity;
 		public Quaternion localRotation = Quaternion.identity;
+		// World rotation: the parent's rotation times the local one.
+		public Quaternion rotation
+		{
+			get { return parentTransform != null ? Quaternion.Multiply(parentTransform.rotation, localRotation) : localRotation; }
+			set
+			{
+				Quaternion p = parentTransform != null ? parentTransform.rotation : Quaternion.identity;
+				localRotation = Quaternion.Multiply(new Quaternion(-p.x, -p.y, -p.z, p.w), value);
+			}
+		}
 		public Vector3 localScale = new Vector3(1f, 1f, 1f);
 		internal List<Transform> children = new List<Transform>();
 		private Transform parentTransform;

@@ -123,7 +123,7 @@ namespace com.cytanor.InputManager
 				
 				/// <summary>
 				/// Projects the eight corners of a world-space box and returns their enclosing
-				/// rectangle in screen pixels. The z value is dropped when each point becomes a
+				/// rectangle as fractions of the screen. The z value is dropped when each point becomes a
 				/// Vector2. Requires useCamera to be set.
 				/// </summary>
 				private Rect boundsToRect(Bounds bounds)
@@ -150,7 +150,7 @@ namespace com.cytanor.InputManager
 								v2Min = Vector2.Min(v2Min, v2);
 								v2Max = Vector2.Max(v2Max, v2);
 						}
-						return new Rect(v2Min.x, v2Min.y, v2Max.x - v2Min.x, v2Max.y - v2Min.y);
+						return new Rect(v2Min.x / (float)Screen.width, v2Min.y / (float)Screen.height, (v2Max.x - v2Min.x) / (float)Screen.width, (v2Max.y - v2Min.y) / (float)Screen.height);
 				}
 				
 				public enum DeviceType
