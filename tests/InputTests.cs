@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using com.cytanor.InputManager;
 using UnityEngine;
 using Xunit;
@@ -129,6 +130,22 @@ public class InputTests : Scene
 		Assert.Equal(-0.45f, GInput.GetAxis("Test"), 5);
 		Assert.Contains(";clamp1=+;dead1=0.4;", GInput.registerInterface("Test", new GInputInterfaceAxis(), "source=H;clamp=+;dead=0.4;min=-2;filter=0.5") ? GInput.configInterface("Test", null) : null);
 		Assert.EndsWith(";min=-2;filter=0.5", GInput.configInterface("Test", null));
+
+		// Dot decimals read the same where the locale writes a decimal comma, and so does the
+		// config the axis writes back there.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			Assert.Equal(-0.5f, Axis("source=unity:H;min=-0.5"), 5);
+			Assert.Equal(-0.3f, Axis("source=unity:0.5*H"), 5);
+			GInput.configInterface("Test", GInput.configInterface("Test", null));
+			Assert.Equal(-0.3f, GInput.GetAxis("Test"), 5);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]
@@ -169,6 +186,13 @@ public class InputTests : Scene
 		GInput.registerInterface("Touch", new GInputInterfaceButton(), "source=touch:Pad");
 		Assert.True(GInput.GetButton("Touch"));
 		Assert.Contains("source1=touch:Pad", GInput.configInterface("Touch", null));
+
+		// The use-options set the type of a name with no prefix.
+		GInput.registerInterface("Kick", new GInputInterfaceButton(), "source=k;sourceusekey=true");
+		Assert.False(GInput.GetButton("Kick"));
+		EngineHost.keys.Add("k");
+		Assert.True(GInput.GetButton("Kick"));
+		Assert.StartsWith("type=button;source1=key:k", GInput.configInterface("Kick", null));
 	}
 
 	[Fact]

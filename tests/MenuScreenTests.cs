@@ -53,6 +53,17 @@ public class MenuScreenTests : MenuScene
 		GUIScreen.hideScreens();
 		Assert.False(Shown("loading"));
 		Assert.False(GUIScreen.showOnlyScreen("nowhere"));
+
+		// Screens destroyed with their level leave their spots to the next level's screens.
+		for (int level = 0; level < GUIScreen.MAX_GUI_SCREEN_LIST_SIZE; level++)
+		{
+			GUIScreen levelScreen = Make("level" + level).AddComponent<GUIScreen>();
+			Frames(1);
+			Object.Destroy(levelScreen.gameObject);
+		}
+		BuildMenu("next");
+		Assert.True(GUIScreen.showOnlyScreen("next"));
+		Assert.True(Shown("next"));
 	}
 
 	[Fact]
@@ -187,6 +198,17 @@ public class MenuScreenTests : MenuScene
 		parent.triggerClick(true);
 		linked.triggerClick(true);
 		Assert.Equal(new[] { "linkedClick", "open4", "open4", "linkedClick" }, events);
+
+		// A controller in no screen still starts, links, and sends its click to the shared listener.
+		GameObject free = Make("free");
+		free.AddComponent<GUIText>();
+		GUIController loose = free.AddComponent<GUIController>();
+		loose.eventName = "looseClick";
+		loose.linkedControllers = new GUIBaseController[] { linked };
+		Frames(2);
+		events.Clear();
+		loose.triggerClick(true);
+		Assert.Equal(new[] { "linkedClick", "looseClick" }, events);
 	}
 
 	[Fact]

@@ -87,9 +87,11 @@ public class PointerTests : Scene
 	public void GesturesReadTheTwoPointsOfAMultitouchSource()
 	{
 		GInputManager.registerInterface("PadX", "multitouchx", "gestures=1");
-		GInputManager.registerInterface("Pinch", "gesture", "source=PadX;axis=3");
+		GInputManager.registerInterface("Early", "gesture", null);
+		Assert.False(GInput.GetButton("Early"));
+		GInputManager.registerInterface("Pinch", "gesture", "source=PadX;axis=3;enabled=1");
 		GInputManager.registerInterface("Moves", "gestures", "source=PadX");
-		Assert.Equal("type=gesture;mode=0;source=PadX;axis=3", GInput.configInterface("Pinch", null));
+		Assert.Equal("type=gesture;mode=0;source=PadX;axis=3;enabled=1", GInput.configInterface("Pinch", null));
 		Touches(100f, 100f);
 		Assert.False(GInput.GetButton("Pinch"));
 		Touches(100f, 100f, 200f, 100f);
@@ -209,14 +211,28 @@ public class PointerTests : Scene
 		GInput.registerInterface("CornerX", new GInputInterfaceMultiTouchX(), "mode=1;minx=0.5;maxx=1");
 		Mouse(500f, 150f, true);
 		Frames(2);
+		Assert.Equal(TouchPhase.Began, GInputMultiTouchEmulator.GetTouch(0).phase);
 		Assert.Equal(-0.5f, GInput.GetAxis("CornerX"), 4);
-		Mouse(500f, 150f, false);
+		Mouse(520f, 150f, true);
 		Frames(2);
+		Assert.Equal(TouchPhase.Moved, GInputMultiTouchEmulator.GetTouch(0).phase);
+		// Released, it is listed once more as ended, and no longer held.
+		Mouse(520f, 150f, false);
+		Frames(2);
+		Assert.Equal(TouchPhase.Ended, GInputMultiTouchEmulator.GetTouch(0).phase);
+		Assert.Equal(0f, GInput.GetAxis("CornerX"));
+		Frames(2);
+		Assert.Equal(0, GInputMultiTouchEmulator.touchCount);
 
 		RightClick(80f, 540f);
 		RightClick(160f, 540f);
 		Assert.Equal(new Rect(-32f, -32f, 64f, 64f), touches[0].GetComponent<GUITexture>().pixelInset);
-		RightClick(80f, 540f);
+		Mouse(80f, 540f, false);
+		EngineHost.keys.Add("mouse 1");
+		Frames(2);
+		Assert.Equal(TouchPhase.Ended, GInputMultiTouchEmulator.GetTouch(0).phase);
+		EngineHost.keys.Remove("mouse 1");
+		Frames(2);
 		RightClick(240f, 540f);
 		Assert.Equal(2, GInputMultiTouchEmulator.touchCount);
 		Assert.Equal(new[] { 0, 1 }, new[] { GInputMultiTouchEmulator.GetTouch(0).fingerId, GInputMultiTouchEmulator.GetTouch(1).fingerId });

@@ -566,7 +566,7 @@ public abstract class GUIBaseController : MonoBehaviour {
 									break;
 								default:
 									// numeric comparision by default
-									try							{ playerPrefNumValue = float.Parse(playerPrefValue); }
+									try							{ playerPrefNumValue = float.Parse(playerPrefValue, System.Globalization.CultureInfo.InvariantCulture); }
 									catch						{ playerPrefNumValue = 0;}
 									break;
 							}
@@ -575,7 +575,7 @@ public abstract class GUIBaseController : MonoBehaviour {
 								case GUIControllerConditionType.equal:
 									{
 										float referenceNumValue		;
-										try							{ referenceNumValue = float.Parse(conditions[i].playerPrefVariableValue); }
+										try							{ referenceNumValue = float.Parse(conditions[i].playerPrefVariableValue, System.Globalization.CultureInfo.InvariantCulture); }
 										catch						{ referenceNumValue = 0; }
 										if(!nearlyEqual(playerPrefNumValue, referenceNumValue)) { c = false; }
 									}
@@ -583,7 +583,7 @@ public abstract class GUIBaseController : MonoBehaviour {
 								case GUIControllerConditionType.different:
 									{
 										float referenceNumValue		;
-										try							{ referenceNumValue = float.Parse(conditions[i].playerPrefVariableValue); }
+										try							{ referenceNumValue = float.Parse(conditions[i].playerPrefVariableValue, System.Globalization.CultureInfo.InvariantCulture); }
 										catch						{ referenceNumValue = 0; }
 										if( nearlyEqual(playerPrefNumValue, referenceNumValue)) { c = false; }
 									}
@@ -591,7 +591,7 @@ public abstract class GUIBaseController : MonoBehaviour {
 								case GUIControllerConditionType.greater:
 									{
 										float referenceNumValue		;
-										try							{ referenceNumValue = float.Parse(conditions[i].playerPrefVariableValue); }
+										try							{ referenceNumValue = float.Parse(conditions[i].playerPrefVariableValue, System.Globalization.CultureInfo.InvariantCulture); }
 										catch						{ referenceNumValue = 0; }
 										// Condition reads stored value > reference; it fails when
 										// the reference is at least the stored value.
@@ -601,7 +601,7 @@ public abstract class GUIBaseController : MonoBehaviour {
 								case GUIControllerConditionType.less:
 									{
 										float referenceNumValue		;
-										try							{ referenceNumValue = float.Parse(conditions[i].playerPrefVariableValue); }
+										try							{ referenceNumValue = float.Parse(conditions[i].playerPrefVariableValue, System.Globalization.CultureInfo.InvariantCulture); }
 										catch						{ referenceNumValue = 0; }
 										if(referenceNumValue <= playerPrefNumValue) { c = false; }
 									}
@@ -609,7 +609,7 @@ public abstract class GUIBaseController : MonoBehaviour {
 								case GUIControllerConditionType.greaterOrEqual:
 									{
 										float referenceNumValue		;
-										try							{ referenceNumValue = float.Parse(conditions[i].playerPrefVariableValue); }
+										try							{ referenceNumValue = float.Parse(conditions[i].playerPrefVariableValue, System.Globalization.CultureInfo.InvariantCulture); }
 										catch						{ referenceNumValue = 0; }
 										if(referenceNumValue > playerPrefNumValue) { c = false; }
 									}
@@ -617,7 +617,7 @@ public abstract class GUIBaseController : MonoBehaviour {
 								case GUIControllerConditionType.lessOrEqual:
 									{
 										float referenceNumValue		;
-										try							{ referenceNumValue = float.Parse(conditions[i].playerPrefVariableValue); }
+										try							{ referenceNumValue = float.Parse(conditions[i].playerPrefVariableValue, System.Globalization.CultureInfo.InvariantCulture); }
 										catch						{ referenceNumValue = 0; }
 										if(referenceNumValue < playerPrefNumValue) { c = false; }
 									}
@@ -640,10 +640,11 @@ public abstract class GUIBaseController : MonoBehaviour {
 			}
 			// change visibility
 			if(c != conditionsCheckLastValue) {
-				this.conditionsCheckLastValue = c;
-				// setVisible can refuse during an ignore window while conditionsCheckLastValue has
-				// already changed, leaving the element in the old state until c flips again.
-				setVisible(c);
+				// Kept only once setVisible takes it, so a change refused during an ignore window
+				// is applied on a later check.
+				if(setVisible(c)) {
+					this.conditionsCheckLastValue = c;
+				}
 			}
 		}
 
@@ -665,8 +666,10 @@ public abstract class GUIBaseController : MonoBehaviour {
 			if(this.guiScreen == null) {
 				// set guiScreen...
 				this.guiScreen = GUIScreen.findScreen(this.gameObject);
-				// and register controller
-				this.guiScreen.registerGUIController(this);
+				// and register controller, when a screen holds it
+				if(this.guiScreen != null) {
+					this.guiScreen.registerGUIController(this);
+				}
 			}
 			// Without an event name the click bubbles to the nearest parent controller.
 			if(eventName != null && eventName.Length > 0) {
@@ -770,8 +773,10 @@ public abstract class GUIBaseController : MonoBehaviour {
 						if(this.guiScreen == null) {
 							// set guiScreen...
 							this.guiScreen = GUIScreen.findScreen(this.gameObject);
-							// and register controller
-							this.guiScreen.registerGUIController(this);
+							// and register controller, when a screen holds it
+							if(this.guiScreen != null) {
+								this.guiScreen.registerGUIController(this);
+							}
 						} else {
 							// and register controller
 							this.guiScreen.registerGUIController(this);

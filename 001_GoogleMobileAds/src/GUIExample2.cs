@@ -112,7 +112,7 @@ public class GUIExample2 : MonoBehaviour, GUIMenuInterface {
         {
             // Runs before any event is handled, so objects belonging to the old screen are gone
             // before the new screen reacts.
-            if ((lastScreen != null)&&(!lastScreen.Equals(GUIScreen.currentScreen))) {
+            if (!String.Equals(lastScreen, GUIScreen.currentScreen)) {
                 // if screen CHANGED, delete all marked objetcs
                 deleteBecauseScreenChanged();
                 lastScreen = GUIScreen.currentScreen;

@@ -446,9 +446,8 @@ public class GUIScreen : MonoBehaviour, GUIExclusiveInterface {
 				{
 					Transform targetcontroller_parent_transform = targetcontroller.gameObject.transform.parent;
 				
-					// Reads the parent transform without a null check, so a controller at the root
-					// of the hierarchy throws here.
-					GUIBaseController parentcontroller = targetcontroller_parent_transform.gameObject.GetComponent<GUIBaseController>();
+					// A controller at the root of the hierarchy has no parent to disable.
+					GUIBaseController parentcontroller = targetcontroller_parent_transform != null ? targetcontroller_parent_transform.gameObject.GetComponent<GUIBaseController>() : null;
 				
 					if(parentcontroller != null)
 					{
@@ -613,7 +612,7 @@ public class GUIScreen : MonoBehaviour, GUIExclusiveInterface {
 						float value1_float = 0.0f; // if not valid string, undefined float becomes zero
 						try
 						{
-							value1_float = float.Parse(value1);
+							value1_float = float.Parse(value1, System.Globalization.CultureInfo.InvariantCulture);
 						}
 						catch
 						{
@@ -621,7 +620,7 @@ public class GUIScreen : MonoBehaviour, GUIExclusiveInterface {
 						float value2_float = 0.0f; // if not valid string, undefined float becomes zero
 						try
 						{
-							value2_float = float.Parse(value2);
+							value2_float = float.Parse(value2, System.Globalization.CultureInfo.InvariantCulture);
 						}
 						catch
 						{
@@ -860,7 +859,7 @@ public class GUIScreen : MonoBehaviour, GUIExclusiveInterface {
 			else if(command_lower.Equals("inc"))
 			{
 				Debug.Log("EXPAND @"+(targetcontroller != null ? "control "+targetcontroller : targetscreen != null ? "screen "+targetscreen : "unknown")+": command INC; value = "+value);
-				int defaultValue = 0;
+				long defaultValue = 0; // a long, so the sum cannot wrap before the limit checks
 				int incValue = 1;
 				string incstr;
 				// inc=variable
@@ -903,8 +902,6 @@ public class GUIScreen : MonoBehaviour, GUIExclusiveInterface {
 					{
 					}
 				}
-				// The int addition can wrap before the limit checks, so a value past int.MaxValue
-				// turns negative and is then caught by the lower limit, not the upper one.
 				defaultValue += incValue;
 				// With overflow mode on, crossing either limit resets the value to the overflow
 				// value; otherwise it is clamped to the crossed limit. With a maximum of 10 and
@@ -926,7 +923,7 @@ public class GUIScreen : MonoBehaviour, GUIExclusiveInterface {
 			else if(command_lower.Equals("dec"))
 			{
 				Debug.Log("EXPAND @"+(targetcontroller != null ? "control "+targetcontroller : targetscreen != null ? "screen "+targetscreen : "unknown")+": command DEC; value = "+value);
-				int defaultValue = 0;
+				long defaultValue = 0; // a long, so the difference cannot wrap before the limit checks
 				int decValue = 1;
 				string decstr;
 				// dec=variable
@@ -1319,14 +1316,25 @@ public class GUIScreen : MonoBehaviour, GUIExclusiveInterface {
 		if(guiScreenList != null)
 		{
 			// First, look in the list for the same address
+			int emptySpot = -1;
 			for(int i = 0; i < guiScreenListSize && i < guiScreenList.Length; i++)
 			{
 				if(guiScreenList[i] != null && guiScreenList[i] == guiScreen)
 				{
 					return false; // reject since its already in the list
 				}
+				if(guiScreenList[i] == null && emptySpot < 0)
+				{
+					emptySpot = i; // the spot of a screen destroyed with its level
+				}
 			}
 			// Now, look in the list for an empty spot
+			if(emptySpot >= 0)
+			{
+				guiScreenList[emptySpot] = guiScreen;
+				
+				return true;
+			}
 			if(guiScreenListSize < MAX_GUI_SCREEN_LIST_SIZE)
 			{
 				guiScreenList[guiScreenListSize++] = guiScreen;
@@ -1381,9 +1389,11 @@ public class GUIScreen : MonoBehaviour, GUIExclusiveInterface {
 		{
 			for(int i = 0; i < guiScreenListSize && i < guiScreenList.Length; i++)
 			{
-				// Every slot below the count is used without a null check, unlike the other loops
-				// over this list.
-				guiScreenList[i].setVisible(false);
+				// Spots of destroyed screens are skipped, as in the other loops over this list.
+				if(guiScreenList[i] != null)
+				{
+					guiScreenList[i].setVisible(false);
+				}
 				result = true;
 			}
 		}
@@ -1472,6 +1482,7 @@ public class GUIScreen : MonoBehaviour, GUIExclusiveInterface {
 			return;
 		}
 		already_in_reprocessScreenName = true;
+		string previousScreenName = screenName;
 		try
 		{
 			screenName = expandScreenName(originalScreenName);
@@ -1480,7 +1491,7 @@ public class GUIScreen : MonoBehaviour, GUIExclusiveInterface {
 		{
 		}
 		// Keeps the current-screen record pointing at this screen after its name is re-expanded.
-		if(currentScreen.Equals(originalScreenName))
+		if(currentScreen.Equals(previousScreenName))
 		{
 			currentScreen = screenName; // saves current screen name for "type=keep" event
 		}

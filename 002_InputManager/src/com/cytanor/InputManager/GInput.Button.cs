@@ -111,7 +111,8 @@ namespace com.cytanor.InputManager
 				ifTouch = GInputHelper.configGetValueString(newConfigString, "iftouch", ifTouch);
 
 				// The prefix decides the type and is stripped from the name. A name with no known
-				// prefix is treated as a GInput name (type 0).
+				// prefix keeps the type of the useunity and usekey options (type 0, a GInput name,
+				// without them).
 				if (source.IndexOf("ginput:") == 0)
 				{
 					source = source.Substring("ginput:".Length);
@@ -140,10 +141,6 @@ namespace com.cytanor.InputManager
 				{
 					source = source.Substring("key:".Length);
 					sourceType = 2;
-				}
-				else
-				{
-					sourceType = 0;
 				}
 				// Only GInput-routed sources contribute flags, taken from the referenced input's
 				// own config and joined with commas. For example, "a" and then "b" give "a,b".
@@ -194,10 +191,6 @@ namespace com.cytanor.InputManager
 						source2 = source2.Substring("key:".Length);
 						source2Type = 2;
 					}
-					else
-					{
-						source2Type = 0;
-					}
 					if (source2Type == 0)
 					{
 						string source2Config = GInputManager.configInterface(source2);
@@ -246,10 +239,6 @@ namespace com.cytanor.InputManager
 						source3 = source3.Substring("key:".Length);
 						source3Type = 2;
 					}
-					else
-					{
-						source3Type = 0;
-					}
 					if (source3Type == 0)
 					{
 						string source3Config = GInputManager.configInterface(source3);
@@ -279,8 +268,8 @@ namespace com.cytanor.InputManager
             // keys survive the merge.
             configString = GInputHelper.configExtract(configString, "flags;" + 
             													sourceDataPrefix + ";" + 
-            													"useunity;" + 
-            													"usekey;" + 
+            													sourceDataPrefix + "useunity;" + 
+            													sourceDataPrefix + "usekey;" + 
             													sourceDataPrefix + "1;" + 
 																sourceDataPrefix + "1useunity;" + 
 																sourceDataPrefix + "1usekey;" + 

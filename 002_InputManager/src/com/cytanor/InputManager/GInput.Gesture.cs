@@ -54,7 +54,7 @@ namespace com.cytanor.InputManager
             }
 
             // Strips only the keys rebuilt below; other keys are merged back unchanged.
-            configString = GInputHelper.configExtract(configString, "type;mode;enabled");
+            configString = GInputHelper.configExtract(configString, "type;mode");
 
             string newConfigStringPart1 = "type=gesture" + ";" + 
 							"mode=" + mode;
@@ -69,8 +69,9 @@ namespace com.cytanor.InputManager
 
 		public bool GetButton(string inputName)
 		{
-			// True only while both points report a value of zero or more.
-			return ((sourceDevice.Geti(source, 555)) >= 0 && !(sourceDevice.Geti(source, 556) < 0));
+			// True only while both points report a value of zero or more; false with no source
+			// interface.
+			return (sourceDevice != null && (sourceDevice.Geti(source, 555)) >= 0 && !(sourceDevice.Geti(source, 556) < 0));
 		}
 
         public bool implementsGetAxis(string inputName)

@@ -11,9 +11,9 @@ namespace com.cytanor.InputManager
 		private static Dictionary<string, int> sourceTypeValues;
 
 		public static float parseFloat (string inputText, float defaultValue) {
-			//suppress InvalidFormatException
+			//suppress InvalidFormatException; a dot decimal reads the same in every locale
 			float value;
-			if (float.TryParse (inputText, out value)) {
+			if (float.TryParse (inputText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value) || float.TryParse (inputText, out value)) {
 				return (value);
 			} else {
 				return(defaultValue);

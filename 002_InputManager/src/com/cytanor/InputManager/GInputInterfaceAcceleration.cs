@@ -142,7 +142,7 @@ namespace com.cytanor.InputManager
 				InputConfig_Acceleration_Shared(inputName, newConfigString);
 				InputConfig_AccelerationX_Shared(inputName, newConfigString);
 			}
-			configString = GInputHelper.configExtract(configString, "type;mode;enabled");
+			configString = GInputHelper.configExtract(configString, "type;mode");
 			// The type names the axis and the mode is the one in effect after any update.
 			string defaultString = "type=accelx;mode=" + mode;
 			return GInputHelper.configMerge(defaultString, configString);
@@ -175,7 +175,7 @@ namespace com.cytanor.InputManager
 				InputConfig_Acceleration_Shared(inputName, newConfigString);
 				InputConfig_AccelerationY_Shared(inputName, newConfigString);
 			}
-			configString = GInputHelper.configExtract(configString, "type;mode;enabled");
+			configString = GInputHelper.configExtract(configString, "type;mode");
 			string defaultString = "type=accely;mode=" + mode;
 			return GInputHelper.configMerge(defaultString, configString);
 		}
@@ -207,7 +207,7 @@ namespace com.cytanor.InputManager
 				InputConfig_Acceleration_Shared(inputName, newConfigString);
 				InputConfig_AccelerationZ_Shared(inputName, newConfigString);
 			}
-			configString = GInputHelper.configExtract(configString, "type;mode;enabled");
+			configString = GInputHelper.configExtract(configString, "type;mode");
 			string defaultString = "type=accelz;mode=" + mode;
 			return GInputHelper.configMerge(defaultString, configString);
 		}

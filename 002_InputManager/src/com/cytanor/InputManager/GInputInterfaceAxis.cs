@@ -68,7 +68,8 @@ namespace com.cytanor.InputManager {
 		
 		private float parseFloat(string inputText, float defaultValue) {
 			float ret;
-			if (float.TryParse(inputText, out ret)) {
+			// A dot decimal reads the same in every locale.
+			if (float.TryParse(inputText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out ret) || float.TryParse(inputText, out ret)) {
 				return ret;
 			}else{
 				return defaultValue;

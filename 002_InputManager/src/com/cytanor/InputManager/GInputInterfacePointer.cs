@@ -180,8 +180,8 @@ namespace com.cytanor.InputManager
 
 		/// <summary>
 		/// Presses of the source: for the pointer the first touch, else the mouse while button 0
-		/// is held; for multitouch every touch the emulator lists while it has any, else every
-		/// touch that has not ended.
+		/// is held; for multitouch the emulator's touches while it has any, else every touch, of
+		/// those that have not ended.
 		/// </summary>
 		protected static List<KeyValuePair<int, Vector2>> readPresses(bool multiTouch)
 		{
@@ -191,7 +191,8 @@ namespace com.cytanor.InputManager
 				for (int i = 0; i < GInputMultiTouchEmulator.touchCount; i++)
 				{
 					GInputMultiTouchEmulatorTouch touch = GInputMultiTouchEmulator.GetTouch(i);
-					presses.Add(new KeyValuePair<int, Vector2>(touch.fingerId, touch.position));
+					if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
+						presses.Add(new KeyValuePair<int, Vector2>(touch.fingerId, touch.position));
 				}
 				return presses;
 			}

@@ -122,12 +122,14 @@ namespace com.cytanor.InputManager {
           if (Input.GetKey(KeyCode.Mouse0)) { // dragging left button
             // while dragging, move the multitouch in the screen
             touchesInstances[touchDragActive].gameObject.transform.position = new Vector3(xMouse/Screen.width,yMouse/Screen.height,touchesInstances[touchDragActive].gameObject.transform.position.z);
+            touchesInstances[touchDragActive].phase = TouchPhase.Stationary; // reported as "moved" when it shifted
           } else { // finish dragging
             // A touch created by clicking empty space is disabled on release. A dragged existing
             // touch keeps its enabled state.
             if (touchDragActiveTemporal==true) { // we dragged a deactivated control and generated a temporal touch. So delete
               touchDragActiveTemporal = false; // temporal touch disappears
               touchesInstances[touchDragActive].touchEnabled = false;
+              touchesInstances[touchDragActive].phase = TouchPhase.Ended; // reported once more as "ended"
             }
             touchesInstances[touchDragActive].ChangeAspect(touchesInstances[touchDragActive].touchEnabled,touchDragActiveTemporal); // deselect
             touchDragActive = -1; // drop touch
@@ -155,6 +157,8 @@ namespace com.cytanor.InputManager {
                 // if activated, then assume multi-touch phase "Began"
                 if (touchesInstances[i].touchEnabled) {
                   touchesInstances[i].phase = TouchPhase.Began;
+                } else {
+                  touchesInstances[i].phase = TouchPhase.Ended; // reported once more as "ended"
                 }
                 break; // done!
               } else {
@@ -171,6 +175,7 @@ namespace com.cytanor.InputManager {
               if (!touchesInstances[i].touchEnabled) {
                 // create 
                 touchesInstances[i].touchEnabled = true;
+                touchesInstances[i].phase = TouchPhase.Began;
                 touchDragActive = i; // and start dragging it!
                 // move the multitouch in the screen
                 touchesInstances[touchDragActive].gameObject.transform.position = new Vector3(xMouse/Screen.width,yMouse/Screen.height,touchesInstances[touchDragActive].gameObject.transform.position.z);
@@ -183,10 +188,10 @@ namespace com.cytanor.InputManager {
           }
         }
         
-        // count active touches
+        // count active touches, and those ending in this pass
         touchCount = 0;
         for (int i=0;i<=lastTouch;i++) {
-          if (touchesInstances[i].touchEnabled) {
+          if (touchesInstances[i].touchEnabled || touchesInstances[i].phase==TouchPhase.Ended) {
             touchCount++;
             // Gives the lowest fingerId from 0..lastTouch not held by another enabled instance, so
             // ids are reused as fingers lift. Ids already assigned are kept.
@@ -222,7 +227,7 @@ namespace com.cytanor.InputManager {
         // The outer loop walks fingerIds in order, so the output is sorted by fingerId.
         for (int c=0;c<=lastTouch;c++) { // this trick is to ensure sorting by fingerId
           for (int i=0;i<=lastTouch;i++) {
-            if ((touchesInstances[i].touchEnabled)&&(touchesInstances[i].touchId==c)) {
+            if ((touchesInstances[i].touchEnabled || touchesInstances[i].phase==TouchPhase.Ended)&&(touchesInstances[i].touchId==c)) {
               touches[touchCount] = new GInputMultiTouchEmulatorTouch();
               touches[touchCount].fingerId = touchesInstances[i].touchId;
               // Viewport position converted to whole pixels. Example: x 0.25 on a 1024-wide screen
@@ -239,6 +244,8 @@ namespace com.cytanor.InputManager {
               // through unchanged.
               if ((touches[touchCount].phase==TouchPhase.Stationary)
                  &&(touches[touchCount].deltaPosition.magnitude>0.001f)) touches[touchCount].phase = TouchPhase.Moved;
+              // An ended touch is reported once; the next pass frees its fingerId.
+              if (touchesInstances[i].phase==TouchPhase.Ended) touchesInstances[i].phase = TouchPhase.Canceled;
               touchCount++;
             }
           }
@@ -279,6 +286,7 @@ namespace com.cytanor.InputManager {
       }
       UpdateBounds(); // compute bounds
       RegisterTouch(this); // make this touch known by the processor
+      if (touchEnabled) phase = TouchPhase.Began; // a touch enabled from the start begins now
       ChangeAspect(touchEnabled,false); // change aspect of this control
       ProcessTouches(); // update initial data in multitouch-like events
     }
