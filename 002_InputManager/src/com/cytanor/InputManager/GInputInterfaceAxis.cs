@@ -67,13 +67,7 @@ namespace com.cytanor.InputManager {
 		}
 		
 		private float parseFloat(string inputText, float defaultValue) {
-			float ret;
-			// A dot decimal reads the same in every locale.
-			if (float.TryParse(inputText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out ret) || float.TryParse(inputText, out ret)) {
-				return ret;
-			}else{
-				return defaultValue;
-			}
+			return GInputHelper.parseFloat(inputText, defaultValue);
 		}
 		
 		// this method defines if the interface can use (implements) a configString for a specific inputName. We want anytime.
