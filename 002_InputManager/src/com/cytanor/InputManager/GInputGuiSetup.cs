@@ -150,7 +150,7 @@ namespace com.cytanor.InputManager
 								v2Min = Vector2.Min(v2Min, v2);
 								v2Max = Vector2.Max(v2Max, v2);
 						}
-						return new Rect(v2Min.x / (float)Screen.width, v2Min.y / (float)Screen.height, (v2Max.x - v2Min.x) / (float)Screen.width, (v2Max.y - v2Min.y) / (float)Screen.height);
+						return new Rect(v2Min.x / Screen.width, v2Min.y / Screen.height, (v2Max.x - v2Min.x) / Screen.width, (v2Max.y - v2Min.y) / Screen.height);
 				}
 				
 				public enum DeviceType
@@ -238,10 +238,10 @@ namespace com.cytanor.InputManager
 						if(guiTexture != null)
 						{
 								inputBounds = guiTexture.GetScreenRect();
-								inputBounds.x = (float)inputBounds.x / (float)Screen.width;
-								inputBounds.y = (float)inputBounds.y / (float)Screen.height;
-								inputBounds.width  = (float)inputBounds.width / (float)Screen.width;
-								inputBounds.height = (float)inputBounds.height / (float)Screen.height;
+								inputBounds.x = inputBounds.x / Screen.width;
+								inputBounds.y = inputBounds.y / Screen.height;
+								inputBounds.width  = inputBounds.width / Screen.width;
+								inputBounds.height = inputBounds.height / Screen.height;
 						}
 						
 						if(manualArea)

@@ -136,7 +136,7 @@ namespace com.cytanor.InputManager {
 				
 				// parsing source2 configs
 				
-				source2=GInputHelper.configGetValueString(newConfigString, "source2", (string)null);
+				source2=GInputHelper.configGetValueString(newConfigString, "source2", null);
 				if (GInputHelper.configGetValueBool(newConfigString, configBase+"2useunity", source2Type==1)) {source2Type=1;}else{source2Type=(source2Type==2 ? source2Type : 0);}
 				if (GInputHelper.configGetValueBool(newConfigString, configBase+"2usekey", source2Type==2)) {source2Type=2;}else{source2Type=(source2Type==1 ? source2Type : 0);}
 				source2Sensivity=GInputHelper.configGetValueFloat(newConfigString, configBase+"2sensivity", 1f);
@@ -148,7 +148,7 @@ namespace com.cytanor.InputManager {
 				
 				// parsing source3 configs
 				
-				source3=GInputHelper.configGetValueString(newConfigString, "source3", (string)null);
+				source3=GInputHelper.configGetValueString(newConfigString, "source3", null);
 				if (GInputHelper.configGetValueBool(newConfigString, configBase+"3useunity", source3Type==1)) {source3Type=1;}else{source3Type=(source3Type==2 ? source3Type : 0);}
 				if (GInputHelper.configGetValueBool(newConfigString, configBase+"3usekey", source3Type==2)) {source3Type=2;}else{source3Type=(source3Type==1 ? source3Type : 0);}
 				source3Sensivity=GInputHelper.configGetValueFloat(newConfigString, configBase+"3sensivity", 1f);

@@ -649,7 +649,7 @@ namespace com.cytanor.InputManager
 		/// </summary>
 		public static bool lockCursorManager(bool lockCursor)
 		{
-			if (GInputMenu.menuOpened && GInputMenu.menuOpened)
+			if (GInputMenu.menuOpened)
 			{
 				if (cursorLocked)
 				{
@@ -667,7 +667,7 @@ namespace com.cytanor.InputManager
 			}
 			if (GInputMenu.menuClosedByKey)
 			{
-				if (!GInputMenu.menuOpened || !GInputMenu.menuOpened)
+				if (!GInputMenu.menuOpened)
 				{
 					if (GInputMenu.allowLockMouse)
 					{
