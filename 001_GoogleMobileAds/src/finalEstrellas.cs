@@ -2,10 +2,10 @@ using UnityEngine;
 
 public class finalEstrellas : MonoBehaviour {
 
-	Animator animator3;
+	Animator animator;
 
 	void Awake() {
-		animator3 = GetComponent<Animator>();
+		animator = GetComponent<Animator>();
 	}
 
 	
@@ -22,7 +22,7 @@ public class finalEstrellas : MonoBehaviour {
 	void OnTriggerEnter2D (Collider2D other){
 
 		if (other.gameObject.tag == ("finish")) {
-			animator3.SetBool("star1", true); 
+			animator.SetBool("star1", true); 
 		}
 }
 }

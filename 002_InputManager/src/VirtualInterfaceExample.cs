@@ -32,16 +32,16 @@ public class VirtualInterfaceExample : GInputInterfaceBase, GInputInterface {
 	}
 	public float GetAxis(string inputName) {
 		// just a function that returns 1.0 or 0.0 as GetAxis value. Every 2.5 secs changes.
-		float gliVar;
+		float axisValue;
 		// The cycle lasts 5 s: the output is 1 for the first half and 0 after. Example: Time.time
 		// 7 gives t 1.4 and fraction 0.4, so the result is 1. A fraction of exactly 0.5 still
 		// gives 1.
 		float t=Time.time/5;
 		if (t-Mathf.Floor(t)>0.5f) {
-			gliVar = 0f; 
+			axisValue = 0f; 
 		} else {
-			gliVar = 1.0f;
+			axisValue = 1.0f;
 		}
-		return gliVar;
+		return axisValue;
 	}
 }

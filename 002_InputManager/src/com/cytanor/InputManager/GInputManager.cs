@@ -176,17 +176,17 @@ namespace com.cytanor.InputManager
 					}
 				}
 				
-				string fulltmplist = GInputHelper.sourceTypeToStringPrefix(tmpsourcetype, 0);
+				string tmpprefix = GInputHelper.sourceTypeToStringPrefix(tmpsourcetype, 0);
 				
 				if (tmpval > scanThreshold)
 				{
-					scanResult = fulltmplist + tmplist[i];
+					scanResult = tmpprefix + tmplist[i];
 					scanResultInverted = false;
 					return scanResult;
 				}
 				if (tmpval < -scanThreshold)
 				{
-					scanResult = fulltmplist + tmplist[i];
+					scanResult = tmpprefix + tmplist[i];
 					scanResultInverted = true;
 					return scanResult;
 				}

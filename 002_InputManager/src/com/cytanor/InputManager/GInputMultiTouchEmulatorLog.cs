@@ -60,15 +60,15 @@ namespace com.cytanor.InputManager
 	            if (Input.touchCount == 0)
 	                text += "(no touches in list)\n";
 	
-	            for (int i2 = 0; i2 < Input.touchCount; i2++)
+	            for (int i = 0; i < Input.touchCount; i++)
 	            {
-	                Touch touch2 = Input.GetTouch (i2);
-	                text += "Touch #" + i2 + ": id: " + touch2.fingerId +
-	                    ", phase: " + System.Enum.GetName (typeof (TouchPhase), touch2.phase) +
-	                    ", position: " + touch2.position +
-	                    ", tapCount: " + touch2.tapCount +
-	                    ", deltaPosition: " + touch2.deltaPosition +
-	                    ", deltaTime: " + touch2.deltaTime + "\n";
+	                Touch touch = Input.GetTouch (i);
+	                text += "Touch #" + i + ": id: " + touch.fingerId +
+	                    ", phase: " + System.Enum.GetName (typeof (TouchPhase), touch.phase) +
+	                    ", position: " + touch.position +
+	                    ", tapCount: " + touch.tapCount +
+	                    ", deltaPosition: " + touch.deltaPosition +
+	                    ", deltaTime: " + touch.deltaTime + "\n";
 	            }
 	            text += "\n";
 	        }
