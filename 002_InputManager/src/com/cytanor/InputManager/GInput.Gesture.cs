@@ -71,7 +71,7 @@ namespace com.cytanor.InputManager
 		{
 			// True only while both points report a value of zero or more; false with no source
 			// interface.
-			return (sourceDevice != null && (sourceDevice.Geti(source, 555)) >= 0 && !(sourceDevice.Geti(source, 556) < 0));
+			return (sourceDevice != null && (sourceDevice.Geti(source, GInputInterfacePointer.FIRST_POINT)) >= 0 && !(sourceDevice.Geti(source, GInputInterfacePointer.SECOND_POINT) < 0));
 		}
 
         public bool implementsGetAxis(string inputName)
@@ -149,11 +149,11 @@ namespace com.cytanor.InputManager
 				{
 					// Losing either point invalidates all four axes, so the first sample after
 					// touching again yields 0 instead of a jump.
-					if (sourceDevice.Geti(source, 555) >= 0 &&
-						sourceDevice.Geti(source, 556) >= 0)
+					if (sourceDevice.Geti(source, GInputInterfacePointer.FIRST_POINT) >= 0 &&
+						sourceDevice.Geti(source, GInputInterfacePointer.SECOND_POINT) >= 0)
 					{
-						Vector2 v0 = sourceDevice.Get2f(source, 555);
-						Vector2 v1 = sourceDevice.Get2f(source, 556);
+						Vector2 v0 = sourceDevice.Get2f(source, GInputInterfacePointer.FIRST_POINT);
+						Vector2 v1 = sourceDevice.Get2f(source, GInputInterfacePointer.SECOND_POINT);
 
 						switch (axis)
 						{

@@ -15,8 +15,8 @@ namespace com.cytanor.InputManager
 		/// Id given to the mouse, which has no finger id of its own.
 		/// </summary>
 		protected const int MOUSE_ID = 1000;
-		protected const int FIRST_POINT = 555;
-		protected const int SECOND_POINT = 556;
+		public const int FIRST_POINT = 555;
+		public const int SECOND_POINT = 556;
 
 		protected string typeName;
 		protected int axis;
